@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIShopDebug : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

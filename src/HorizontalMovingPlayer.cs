@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Steers along one axis toward the half of the screen being touched, with tilt, bobbing,
 /// screen-edge wrap and a fly-up hop.
 /// </summary>
-public class HorizontalMovingPlayer : MonoBehaviour 
+public class HorizontalMovingPlayer : MonoBehaviour, iUpgradeable
 {
 	public enum PlayerMovementAxis
 	{
@@ -111,6 +111,14 @@ public class HorizontalMovingPlayer : MonoBehaviour
 	public void FlyUp()
 	{
 		StartCoroutine ("FlyUpCoroutine");
+	}
+
+	/// <summary>
+	/// The shop's upgrade for this skin: how long the fly-up holds.
+	/// </summary>
+	public void Upgrade(float value)
+	{
+		holdTime = value;
 	}
 
 	public void Crashed()

@@ -111,8 +111,7 @@ public class ScrollingGenerator : MonoBehaviour
 
     private void StartGame()
     {
-        // This restart position is overwritten by SpawnLevelAtStart, which sets tierIndex to 0 and
-        // currentTierLength from the starting piece.
+        // SpawnLevelAtStart sets currentTierLength again from the starting piece.
         currentTierLength = 0f;
         tierIndex = startingTierIndex;
 
@@ -132,8 +131,8 @@ public class ScrollingGenerator : MonoBehaviour
         currentScrollingSpeed = scrollingSpeed;
         targetScrollingSpeed = scrollingSpeed;
 
-        // The level always starts from tier 0, no matter what startingTierIndex is.
-        tierIndex = 0;
+        // The level starts from the starting tier.
+        tierIndex = startingTierIndex;
 
         // Spawn the starting level piece if the current tier requires it
         if(tiers[tierIndex].startingPiece != null)
@@ -144,8 +143,8 @@ public class ScrollingGenerator : MonoBehaviour
 
             
 
-        // This reads tier 0's starting piece without a null check, so tier 0 must have a
-        // startingPiece. SpawnLevelPiece also needs a last piece in the list to place new pieces
+        // This reads the starting tier's starting piece without a null check, so that tier must
+        // have a startingPiece. SpawnLevelPiece also needs a last piece in the list to place new pieces
         // against.
         startingLevelPiecePos = tiers[tierIndex].startingPiece.transform.position;
 
@@ -459,7 +458,7 @@ public class ScrollingGenerator : MonoBehaviour
         currentScrollingSpeed = 0f;
 
         // Move the level back to original position
-        tiers[0].startingPiece.transform.position = startingLevelPiecePos;
+        tiers[startingTierIndex].startingPiece.transform.position = startingLevelPiecePos;
 
         // Reset the current tier
         tiers[tierIndex].Reset();

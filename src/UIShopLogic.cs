@@ -121,8 +121,8 @@ public class UIShopLogic : MonoBehaviour
         }
         else if (shopDataUpgrade.Length > values.shopImages.Count)
         {
-            // Here the string grows further rather than being cut down to size, so it stays longer
-            // than the skin count.
+            // Saved data longer than the list is rebuilt with one '0' per skin.
+            shopDataUpgrade = "";
             for (int i = 0; i < values.shopImages.Count; i++)
             {
                 shopDataUpgrade += "0";

@@ -47,18 +47,18 @@ public class UITests : SceneTest
         drag.movementStep = 2000f;
         Play();
         Frames(1);
-        Engine.Drag(drag.gameObject, Vector2.zero, new Vector2(-100, 30), new Vector2(-300, 50));
+        Engine.Drag(drag.gameObject, Dt, Vector2.zero, new Vector2(-100, 30), new Vector2(-300, 50));
         Assert.Equal(new Vector3(-300, 0, 0), drag.target.localPosition);
         Frames(1);
         Assert.Equal(-500f, drag.target.localPosition.x);
 
-        Engine.Drag(drag.gameObject, Vector2.zero, new Vector2(-900, 0));
+        Engine.Drag(drag.gameObject, Dt, Vector2.zero, new Vector2(-900, 0));
         Assert.Equal(-500f, drag.target.localPosition.x);
-        Engine.Drag(drag.gameObject, Vector2.zero, new Vector2(300, 0));
+        Engine.Drag(drag.gameObject, Dt, Vector2.zero, new Vector2(300, 0));
         Assert.Equal(-200f, drag.target.localPosition.x);
         Frames(1);
         Assert.Equal(0f, drag.target.localPosition.x);
-        Engine.Drag(drag.gameObject, Vector2.zero, new Vector2(100, 0));
+        Engine.Drag(drag.gameObject, Dt, Vector2.zero, new Vector2(100, 0));
         Assert.Equal(0f, drag.target.localPosition.x);
     }
 

@@ -80,17 +80,22 @@ namespace UnityEngine
             Screen.height = height;
         }
 
-        /// <summary>A drag over target, sent to its handlers as the event system does: begin, one drag a move, end.</summary>
-        public static void Drag(GameObject target, Vector2 start, params Vector2[] moves)
+        /// <summary>
+        /// A drag over target, sent to its handlers as the event system does: begin, one drag a move, end,
+        /// with a frame of frameTime seconds after each but the end.
+        /// </summary>
+        public static void Drag(GameObject target, float frameTime, Vector2 start, params Vector2[] moves)
         {
             PointerEventData data = new PointerEventData { position = start };
             foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(target)) h.OnBeginDrag(data);
             foreach (Vector2 move in moves)
             {
+                RunFrame(frameTime);
                 data.delta = move - data.position;
                 data.position = move;
                 foreach (IDragHandler h in Handlers<IDragHandler>(target)) h.OnDrag(data);
             }
+            RunFrame(frameTime);
             foreach (IEndDragHandler h in Handlers<IEndDragHandler>(target)) h.OnEndDrag(data);
         }
 

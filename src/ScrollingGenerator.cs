@@ -143,8 +143,8 @@ public class ScrollingGenerator : MonoBehaviour
 
             
 
-        // This reads the starting tier's starting piece without a null check, so that tier must
-        // have a startingPiece. SpawnLevelPiece also needs a last piece in the list to place new pieces
+        // This reads the starting tier's starting piece without a null check, so that tier must have a
+        // startingPiece. SpawnLevelPiece also needs a last piece in the list to place new pieces
         // against.
         startingLevelPiecePos = tiers[tierIndex].startingPiece.transform.position;
 

@@ -244,6 +244,28 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
+    public void Material_theme_switched_by_the_manager_shows_the_first_slots_texture_at_once_and_fades_to_the_next()
+    {
+        Level(0);
+        Material material = new Material(Shader.Find("Blend"));
+        ScrollingGeneratorThemeMaterial theme = Make<ScrollingGeneratorThemeMaterial>();
+        theme.tierMainMaterial = material;
+        theme.materialThemes.AddRange(Enumerable.Range(0, 8).Select(i => new Texture2D(1, 1)));
+        ScrollingGeneratorThemeManager manager = Make<ScrollingGeneratorThemeManager>();
+        manager.themeObjects.Add(theme);
+        manager.switchTime = 0.5f;
+        manager.changeThemeAfter = manager.resetCounterAfter = 1;
+        generator.themeManagers.Add(manager);
+        Start();
+        Assert.Same(theme.materialThemes[0], material.GetTexture("_OverlayTexture"));
+        Assert.Equal(1f, material.GetFloat("_Blend"));
+        Pieces(1);
+        Frames(5);
+        Assert.Same(theme.materialThemes[1], material.GetTexture("_BaseTexture"));
+        Assert.Equal(0f, material.GetFloat("_Blend"));
+    }
+
+    [Fact]
     public void Material_theme_in_random_order_always_takes_another_texture()
     {
         Level(0);

@@ -179,7 +179,7 @@ namespace UnityEngine
                     if (wasActive)
                     {
                         b.StopAllCoroutines();
-                        if (playing) Deactivate(b);
+                        Deactivate(b);
                     }
                     else if (playing) Activate(b);
                 }
@@ -243,7 +243,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour b && playing) Deactivate(b);
+                if (c is MonoBehaviour b) Deactivate(b);
                 DestroyComponent(c);
             }
             obj.destroyed = true;

@@ -20,7 +20,7 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {

@@ -211,15 +211,20 @@ public class LevelTests : SceneTest
         Assert.NotSame(after, ScrollingGeneratorThemeOrder.GetThemes());
     }
 
+    static ScrollingGeneratorThemeMaterial MaterialTheme(int textures, out Material material)
+    {
+        ScrollingGeneratorThemeMaterial theme = Make<ScrollingGeneratorThemeMaterial>();
+        theme.tierMainMaterial = material = new Material(Shader.Find("Blend"));
+        theme.materialThemes.AddRange(Enumerable.Range(0, textures).Select(i => new Texture2D(1, 1)));
+        return theme;
+    }
+
     [Fact]
     public void Material_theme_fades_the_next_texture_in_through_the_free_slot_and_resets()
     {
         Level(0);
-        Texture[] textures = { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-        Material material = new Material(Shader.Find("Blend"));
-        ScrollingGeneratorThemeMaterial theme = Make<ScrollingGeneratorThemeMaterial>();
-        theme.tierMainMaterial = material;
-        theme.materialThemes.AddRange(textures);
+        ScrollingGeneratorThemeMaterial theme = MaterialTheme(3, out Material material);
+        System.Collections.Generic.List<Texture> textures = theme.materialThemes;
         theme.materialSwapTime = 0.5f;
         theme.changeThemeAfter = theme.resetCounterAfter = 1;
         Start(theme);
@@ -247,10 +252,7 @@ public class LevelTests : SceneTest
     public void Material_theme_switched_by_the_manager_shows_the_first_slots_texture_at_once_and_fades_to_the_next()
     {
         Level(0);
-        Material material = new Material(Shader.Find("Blend"));
-        ScrollingGeneratorThemeMaterial theme = Make<ScrollingGeneratorThemeMaterial>();
-        theme.tierMainMaterial = material;
-        theme.materialThemes.AddRange(Enumerable.Range(0, 8).Select(i => new Texture2D(1, 1)));
+        ScrollingGeneratorThemeMaterial theme = MaterialTheme(8, out Material material);
         ScrollingGeneratorThemeManager manager = Make<ScrollingGeneratorThemeManager>();
         manager.themeObjects.Add(theme);
         manager.switchTime = 0.5f;
@@ -269,10 +271,7 @@ public class LevelTests : SceneTest
     public void Material_theme_in_random_order_always_takes_another_texture()
     {
         Level(0);
-        Material material = new Material(Shader.Find("Blend"));
-        ScrollingGeneratorThemeMaterial theme = Make<ScrollingGeneratorThemeMaterial>();
-        theme.tierMainMaterial = material;
-        theme.materialThemes.AddRange(new[] { new Texture2D(1, 1), new Texture2D(1, 1) });
+        ScrollingGeneratorThemeMaterial theme = MaterialTheme(2, out Material material);
         theme.randomOrder = true;
         theme.changeThemeAfter = theme.resetCounterAfter = 1;
         Start(theme);

@@ -53,7 +53,7 @@ namespace UnityEngine
                 if (b.started && Running(b)) Send(b, "Update", null);
             foreach (MonoBehaviour b in behaviours.ToArray())
                 foreach (Coroutine c in b.coroutines.ToArray())
-                    if (c.Due && b.gameObject.activeInHierarchy)
+                    if (c.Due)
                     {
                         c.Step();
                         if (c.done) b.coroutines.Remove(c);
@@ -159,9 +159,9 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour behaviour)
         {
-            if (!playing || !(behaviour is MonoBehaviour b) || b.owner == null || !b.gameObject.activeInHierarchy) return;
-            if (b.enabled) Activate(b);
-            else Deactivate(b);
+            if (!(behaviour is MonoBehaviour b) || b.owner == null || !b.gameObject.activeInHierarchy) return;
+            if (!b.enabled) Deactivate(b);
+            else if (playing) Activate(b);
         }
 
         internal static void SetActive(GameObject go, bool value)

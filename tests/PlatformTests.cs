@@ -30,13 +30,6 @@ public class PlatformTests : SceneTest
         return achievement;
     }
 
-    static string[] Reported()
-    {
-        string[] ids = null;
-        Social.LoadAchievements(all => ids = all.Where(a => a.percentCompleted == 100).Select(a => a.id).ToArray());
-        return ids;
-    }
-
     [Fact]
     public void Ad_button_shows_while_a_reward_video_is_ready_and_a_finished_view_invokes_its_events()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,14 @@ public abstract class SceneTest : IDisposable
         Sprite sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
         sprite.name = name;
         return sprite;
+    }
+
+    /// <summary>The achievements the social service holds as completed.</summary>
+    protected static string[] Reported()
+    {
+        string[] ids = null;
+        Social.LoadAchievements(all => ids = all.Where(a => a.percentCompleted == 100).Select(a => a.id).ToArray());
+        return ids;
     }
 
     protected static void Near(float expected, float actual, float tolerance = 0.01f) =>

@@ -97,13 +97,6 @@ public class ShopTests : SceneTest
         return data;
     }
 
-    static string[] Reported()
-    {
-        string[] ids = null;
-        UnityEngine.Social.LoadAchievements(all => ids = all.Select(a => a.id).ToArray());
-        return ids;
-    }
-
     [Fact]
     public void Building_adds_the_scroll_parts_and_an_element_per_item_sorted_and_centred_and_RemoveShop_takes_them_away()
     {

@@ -159,6 +159,10 @@ public class ScrollingGeneratorThemeParticles : ScrollingGeneratorThemeChange
             startingColor = particle.main.startColor.color;
         }
 
+        // Disabling ends at the same RGB at alpha 0, so new particles fade out.
+        if (state == NextParticleState.Disable)
+            endColor.a = 0f;
+
 
         var particleMain = particle.main;
 

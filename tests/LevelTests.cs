@@ -330,8 +330,11 @@ public class LevelTests : SceneTest
         Assert.True(b.isPlaying);
         Near(colors[1], b.main.startColor.color);
         Pieces(1);
-        Frames(5);
+        Frames(1);
+        Assert.InRange(b.main.startColor.color.a, 0.01f, 0.99f);
+        Frames(4);
         Assert.False(b.isPlaying);
+        Assert.Equal(0f, b.main.startColor.color.a);
         Pieces(1);
         Frames(5);
         Assert.True(a.isPlaying);

@@ -37,6 +37,19 @@ public class EventManager : MonoBehaviour
         thisEvent.AddListener(listener);
     }
 
+    /// <summary>
+    /// A listener that is destroyed stops listening; when the manager is gone with its scene, so are
+    /// its listeners.
+    /// </summary>
+    public static void StopListening(EventTypes eventType, UnityAction listener)
+    {
+        UnityEvent thisEvent;
+        if (instance && instance.events.TryGetValue(eventType, out thisEvent))
+        {
+            thisEvent.RemoveListener(listener);
+        }
+    }
+
     public static void TriggerEvent(EventTypes eventType)
     {
         UnityEvent thisEvent;

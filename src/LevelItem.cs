@@ -26,7 +26,7 @@ public class LevelItem : MonoBehaviour
 	private Vector3 localScale;
 	private Vector3 localRotation;
 
-	void Start()
+	void Awake()
 	{
 		// Renames the GameObject, so name lookups find itemName.
 		name = itemName;

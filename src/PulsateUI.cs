@@ -177,8 +177,9 @@ public class PulsateUI : MonoBehaviour
     /// </summary>
     public void Pop()
     {
-        // Pulsing is stopped first so Update does not overwrite the pop tween.
+        // Pulsing and the grow-in are stopped first so neither overwrites the pop tween.
         canPulsate = false;
+        StopCoroutine("AnimateItem");
         StartCoroutine("PopItem");
     }
 

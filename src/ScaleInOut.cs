@@ -28,6 +28,12 @@ public class ScaleInOut : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		if (resetOnEvent)
+			EventManager.StopListening (EventManager.EventTypes.Reset, Reset);
+	}
+
 	public void StartScaling()
 	{
 		// Restarting means a second call begins a new scale from the current size instead of

@@ -456,6 +456,7 @@ public class ScrollingGenerator : MonoBehaviour
 
         // Stop scrolling
         currentScrollingSpeed = 0f;
+        canScroll = false;
 
         // Move the level back to original position
         tiers[startingTierIndex].startingPiece.transform.position = startingLevelPiecePos;

@@ -53,7 +53,7 @@ public class ScrollingGeneratorThemeMaterial : ScrollingGeneratorThemeChange
             else
             {
                 // Make sure we're getting a different theme
-                while(newTheme == currentThemeIndex)
+                while(newTheme == currentThemeIndex && materialThemes.Count > 1)
                 {
                     newTheme = Random.Range(0, materialThemes.Count);
                 }
@@ -61,8 +61,8 @@ public class ScrollingGeneratorThemeMaterial : ScrollingGeneratorThemeChange
                 currentThemeIndex = newTheme;
             }
 
-            // A fade that is still running is not stopped, so two fades can write _Blend at the
-            // same time.
+            // A fade that is still running is stopped, so only one fade writes _Blend.
+            StopCoroutine("Fade");
             StartCoroutine("Fade", materialSwapTime);
         }
 
@@ -78,11 +78,15 @@ public class ScrollingGeneratorThemeMaterial : ScrollingGeneratorThemeChange
 
         tierMainMaterial.SetTexture("_BaseTexture", materialThemes[0]);
         tierMainMaterial.SetFloat("_Blend", 0f);
+
+        currentThemeIndex = 0;
+        newPiecesSinceLastMatChange = 0;
     }
 
     public override void SwitchToTheme(int index, float time)
     {
         currentThemeIndex = index;
+        StopCoroutine("Fade");
         StartCoroutine("Fade", time);
         newPiecesSinceLastMatChange = 0;
     }

@@ -47,7 +47,7 @@ public class ScrollingGeneratorThemeMesh : ScrollingGeneratorThemeChange
             else
             {
                 // Make sure we're getting a different theme
-                while(newTheme == currentThemeIndex)
+                while(newTheme == currentThemeIndex && meshes.Count > 1)
                 {
                     newTheme = Random.Range(0, meshes.Count);
                 }

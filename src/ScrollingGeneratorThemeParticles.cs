@@ -76,7 +76,7 @@ public class ScrollingGeneratorThemeParticles : ScrollingGeneratorThemeChange
             else
             {
                 // Make sure we're getting a different theme
-                while(newTheme == currentThemeIndex)
+                while(newTheme == currentThemeIndex && particles.Count > 1)
                 {
                     newTheme = Random.Range(0, particles.Count);
                 }
@@ -96,6 +96,9 @@ public class ScrollingGeneratorThemeParticles : ScrollingGeneratorThemeChange
 
     public override void Reset()
     {
+        // Fades still running from a theme change stop, so none reaches the restarted system.
+        StopAllCoroutines();
+
         // Stop the current particle pattern
         if (particles[currentThemeIndex] != null)
         {

@@ -43,8 +43,8 @@ public class ScrollingGeneratorThemeSprite : ScrollingGeneratorThemeChange
 
             if(randomOrder)
             {
-                // With a single sprite this loop never ends.
-                while(newTheme == currentThemeIndex)
+                // With a single sprite that one is kept.
+                while(newTheme == currentThemeIndex && sprites.Count > 1)
                 {
                     newTheme = Random.Range(0, sprites.Count);
                 }

@@ -70,9 +70,8 @@ public class ScrollingGeneratorThemeSpriteColor : ScrollingGeneratorThemeChange
 
             if (randomOrder)
             {
-                // Rerolls until a different index comes up; with only one colour this loop never
-                // ends, so random order needs at least two colours.
-                while (newThemeIndex == currentThemeIndex)
+                // Rerolls until a different index comes up; with only one colour that one is kept.
+                while (newThemeIndex == currentThemeIndex && spriteColors.Count > 1)
                 {
                     newThemeIndex = UnityEngine.Random.Range(0, spriteColors.Count);
                 }

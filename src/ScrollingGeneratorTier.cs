@@ -62,7 +62,7 @@ public class ScrollingGeneratorTier : MonoBehaviour
                 // Starting pieces don't count
                 if(startingPiece == null || piece != startingPiece.transform)
                 {
-                    // Disabled pieces don't count either
+                    // Active pieces are in use, so only disabled ones count
                     if(!piece.gameObject.activeSelf)
                         pieces.Add(piece.GetComponent<ScrollingGeneratorPiece>());
                 }

@@ -34,6 +34,10 @@ public class Shake : MonoBehaviour
 			// Falls by shakeAmmount over shakeLength seconds: 0.2 over 0.25 s is 0.8 per second.
 			currentShakeAmmount -= (shakeAmmount / (shakeLength)) * Time.deltaTime;
 			currentShakelength -= Time.deltaTime * shakeDecreaseFactor;
+
+			// The object goes back where it was once the shake ends.
+			if (currentShakelength <= 0f)
+				transform.position = originalPosition;
 		}
 		else
 		{

@@ -27,6 +27,12 @@ public class SpriteFade : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		if (resetOnEvent)
+			EventManager.StopListening (EventManager.EventTypes.Reset, Reset);
+	}
+
 	public void StartFade()
 	{
 		// Restarting means a second call begins from the current colour instead of two fades

@@ -37,12 +37,13 @@ public class SpriteSwapper : MonoBehaviour
 
 	public void SwapSprite()
 	{
-		// An empty pool is refilled, so every sprite is shown once before any repeats; an empty
-		// additionalSprites would keep refilling an empty pool with no end.
+		// An empty pool is refilled, so every sprite is shown once before any repeats; with no
+		// additionalSprites nothing is swapped.
 		if (spritePool.Count == 0)
 		{
 			ResetPool ();
-			SwapSprite ();
+			if (spritePool.Count > 0)
+				SwapSprite ();
 			return;
 		}
 

@@ -139,6 +139,8 @@ public class LevelTests : SceneTest
         Play();
         Frames(1);
         Assert.Equal(3, Active().Count);
+        Fire(EventTypes.Reset);
+        Assert.Equal(3, Active().Count);
         Fire(EventTypes.GameOver);
         Fire(EventTypes.Reset);
         Assert.Equal(new[] { -20f, -10f, 0f }, Xs());
@@ -281,6 +283,36 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
+    public void Themes_in_random_order_with_a_single_entry_keep_it()
+    {
+        Level(0);
+        ScrollingGeneratorThemeMaterial material = MaterialTheme(1, out _);
+        material.randomOrder = true;
+        ScrollingGeneratorThemeMesh mesh = Make<ScrollingGeneratorThemeMesh>();
+        mesh.meshes.Add(new Mesh());
+        mesh.randomOrder = true;
+        ScrollingGeneratorThemeParticles particles = Make<ScrollingGeneratorThemeParticles>();
+        particles.particles.Add(Make<ParticleSystem>());
+        particles.colors.Add(Color.white);
+        particles.randomOrder = true;
+        ScrollingGeneratorThemeSprite sprite = Make<ScrollingGeneratorThemeSprite>();
+        sprite.targetA = Child<SpriteRenderer>(sprite);
+        sprite.targetB = Child<SpriteRenderer>(sprite);
+        sprite.sprites.Add(NewSprite("day"));
+        sprite.randomOrder = true;
+        ScrollingGeneratorThemeSpriteColor colour = Make<ScrollingGeneratorThemeSpriteColor>();
+        colour.targetSprites = Child<SpriteRenderer>(colour);
+        colour.spriteColors.Add(Color.white);
+        colour.randomOrder = true;
+        ScrollingGeneratorThemeChange[] themes = { material, mesh, particles, sprite, colour };
+        foreach (ScrollingGeneratorThemeChange theme in themes)
+            theme.changeThemeAfter = theme.resetCounterAfter = 1;
+        Start(themes);
+        // A theme change that never ends fails here instead of hanging the run.
+        Assert.True(System.Threading.Tasks.Task.Run(() => Pieces(1)).Wait(5000));
+    }
+
+    [Fact]
     public void Mesh_theme_swaps_registered_meshes_and_off_screen_only_ones_wait_until_enabled()
     {
         Level(0);
@@ -340,6 +372,12 @@ public class LevelTests : SceneTest
         Assert.True(a.isPlaying);
         Near(colors[3], a.main.startColor.color);
         Pieces(1);
+        Frames(5);
+        Assert.True(a.isPlaying);
+        Near(colors[0], a.main.startColor.color);
+
+        Pieces(1);
+        Fire(EventTypes.Reset);
         Frames(5);
         Assert.True(a.isPlaying);
         Near(colors[0], a.main.startColor.color);

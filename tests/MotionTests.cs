@@ -133,6 +133,10 @@ public class MotionTests : SceneTest
         Fire(EventTypes.Reset);
         Frames(5);
         Assert.Equal(Vector3.one, scaler.transform.localScale);
+
+        Object.Destroy(scaler.gameObject);
+        Frames(1);
+        Fire(EventTypes.Reset);
     }
 
     [Fact]
@@ -228,6 +232,11 @@ public class MotionTests : SceneTest
         Assert.Contains("No sprite found with name: missing", Log);
 
         swapper.Reset(true);
+        Assert.Equal("default", Shown(swapper).name);
+
+        swapper.additionalSprites.Clear();
+        swapper.Reset(true);
+        swapper.SwapSprite();
         Assert.Equal("default", Shown(swapper).name);
     }
 

@@ -139,7 +139,7 @@ public class PlayerTests : SceneTest
         item.renderers = new Renderer[] { item.gameObject.AddComponent<MeshRenderer>() };
         item.colliders = new Collider[] { item.gameObject.AddComponent<BoxCollider>() };
         item.collectParticle = Child<ParticleSystem>(item);
-        item.disableRenderers = item.resetRenderers = item.resetLocalPosition = true;
+        item.disableRenderers = item.resetRenderers = item.resetLocalPosition = item.resetScale = true;
         Play();
         Frames(1);
         Assert.Equal("Coin", item.gameObject.name);
@@ -155,6 +155,11 @@ public class PlayerTests : SceneTest
         Assert.True(item.colliders[0].enabled);
         Assert.False(item.collectParticle.isPlaying);
         Assert.Equal(Vector3.zero, item.transform.localPosition);
+
+        item.gameObject.SetActive(true);
+        LevelItem pooled = Object.Instantiate(item);
+        pooled.gameObject.SetActive(false);
+        Assert.Equal(Vector3.one, pooled.transform.localScale);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the host's part. It holds the scene, sends the messages (Awake, OnEnable, Start,
-// Update, OnDisable, OnApplicationQuit), runs coroutines and destroys, and plays the scene frame by frame as the
+// Update, OnDisable, OnDestroy, OnApplicationQuit), runs coroutines and destroys, and plays the scene frame by frame as the
 // Unity player would. Its public members are what the player does from outside: start play, run frames, hold
 // input, drag, and unload the scene.
 using System;
@@ -254,6 +254,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 b.StopAllCoroutines();
+                if (b.awoken) Send(b, "OnDestroy", null);
                 behaviours.Remove(b);
             }
             c.owner.components.Remove(c);

@@ -12,6 +12,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         /// <summary>Calls every listener that was added before the call began.</summary>
         public void Invoke()

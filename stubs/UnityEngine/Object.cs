@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the object model (Object, GameObject, Component, Behaviour, MonoBehaviour,
-// ScriptableObject) and coroutines. The scene itself and its messages are run by Engine.
+// ScriptableObject), coroutines and MissingReferenceException. The scene itself and its messages are run by Engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,9 +94,15 @@ namespace UnityEngine
         [NonSerialized] internal GameObject owner;
 
         public GameObject gameObject => owner;
-        public Transform transform => owner.transformValue;
+        /// <summary>A destroyed component has no transform, as in Unity.</summary>
+        public Transform transform => destroyed ? throw new MissingReferenceException(GetType().Name + " has been destroyed.") : owner.transformValue;
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Behaviour : Component

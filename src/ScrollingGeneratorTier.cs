@@ -71,7 +71,7 @@ public class ScrollingGeneratorTier : MonoBehaviour
 
         // Get the random piece
         int index = Random.Range(0, pieces.Count);
-        ScrollingGeneratorPiece piece2 = pieces[index];
+        ScrollingGeneratorPiece randomPiece = pieces[index];
         pieces.RemoveAt(index);
 
 
@@ -87,6 +87,6 @@ public class ScrollingGeneratorTier : MonoBehaviour
             }
         }
 
-        return piece2;
+        return randomPiece;
     }
 }

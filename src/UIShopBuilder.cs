@@ -159,7 +159,7 @@ public class UIShopBuilder : MonoBehaviour
 
         for (int i = 0; i < shopData.Count; i++)
         {
-            currentImage = (Instantiate(shopValues.contentPrefab) as GameObject).transform as RectTransform;
+            currentImage = Instantiate(shopValues.contentPrefab).transform as RectTransform;
             currentImage.SetParent(shopValues.container);
             currentImage.localScale = shopValues.elementScale;
             currentImage.localRotation = Quaternion.Euler(Vector3.zero);

@@ -132,8 +132,7 @@ public class UIShopLogic : MonoBehaviour
 
         // Reads the upgrade level of the selected skin, so this has to run after CheckShopData has
         // set currentIndex.
-        char c = shopDataUpgrade[values.currentIndex];
-        values.currentUpgradeLevel = int.Parse((c.ToString()));
+        values.currentUpgradeLevel = int.Parse(shopDataUpgrade[values.currentIndex].ToString());
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ public class ScrollingGeneratorThemeOrder : MonoBehaviour
         }
 
         // IF we're on the last iteration, start complay from the beginning
-        if(currentIndex == 12)
+        if(currentIndex == themeOrder.Length)
         {
             CreateThemeOrder();
             return;

@@ -60,7 +60,7 @@ public class ScrollingGeneratorThemeOrder : MonoBehaviour
             currentIndex++;
         }
 
-        // IF we're on the last iteration, start complay from the beginning
+        // IF we're on the last iteration, start completely from the beginning
         if(currentIndex == themeOrder.Length)
         {
             CreateThemeOrder();

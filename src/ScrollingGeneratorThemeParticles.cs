@@ -26,7 +26,7 @@ public class ScrollingGeneratorThemeParticles : ScrollingGeneratorThemeChange
     /// </summary>
     public override void Initialise()
     {
-        // Stop the initial particle partem
+        // Stop the initial particle pattern
         if (particles[lastThemeIndex] != null)
         {
             particles[lastThemeIndex].Clear();
